@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+
+public class CreditsSceneManager : MonoBehaviour
+{
+	public Text hintText;
+	Color32 color = new Color32(50, 50, 50, 255);
+    public void StartTheGame(){
+        // Goes back three scenes in build order, which assumes credits sit three entries after the
+        // target scene.
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex-3);
+	}
+
+	private void Update() {
+		if(Input.anyKeyDown) {
+			StartTheGame();
+		}
+		if(color[3] < 240) {
+			color[3] += 10;
+		}else if(color[3] > 105) {
+			color[3] -= 10;
+		}
+		hintText.color = color;
+	}
+}
