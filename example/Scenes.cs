@@ -97,7 +97,7 @@ public static class Scenes
 		menu.primaryWeaponBar = Add<Image>("PrimaryBar");
 		menu.seccondaryWeaponBar = Add<Image>("SecondaryBar");
 		menu.shieldBar = Add<Image>("ShieldBar");
-		menu.money = Label("Credits");
+		menu.money = Label("Money");
 		menu.hullPrice = Label("HullCost");
 		menu.primaryWeaponPrice = Label("PrimaryCost");
 		menu.seccondaryWeaponPrice = Label("SecondaryCost");

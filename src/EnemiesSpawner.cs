@@ -19,6 +19,7 @@ public class EnemiesSpawner : MonoBehaviour
 	
 	void Start()
 	{
+		endlessInProgress = false;
 		stage1Limit = 0;
 		stage2Limit = 250;
 		stage3Limit = 500;

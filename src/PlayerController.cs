@@ -352,9 +352,9 @@ public class PlayerController : MonoBehaviour
 				switch (ScoreManager.gameType)
 				{
 					case 0 :
+						// IntercomManager already paid the won story out at line 21.
 						ScoreManager.storyBeaten = 1;
 						myRend.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-						gameManager.GetComponent<ScoreManager>().GameOver();
 						break;
 					case 1 :
 						break;

@@ -32,6 +32,7 @@ public class ScoreManager : MonoBehaviour
     void Start()
     {
         Score = 0;
+        moneyInstance = 0;
         mainCamera.backgroundColor = stage0c;
         // Loading here sets isLoaded, which IntercomManager waits for before driving story or
         // endless spawning.
