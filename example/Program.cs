@@ -40,6 +40,7 @@ public static class Program
 				Host.Hold(keys);
 				Host.Frame();
 				Host.Release(keys);
+				Host.Frame();
 				break;
 			case "click":
 				// An inactive or non-interactable button does nothing, as in the engine.

@@ -56,17 +56,20 @@ namespace UnityEngine
 			for (int n = (int)Math.Round(seconds / step); n > 0; n--) Frame();
 		}
 
-		/// <summary>One frame; input, such as a click, is handled after the Start calls.</summary>
+		/// <summary>
+		/// One frame: Start for scripts not yet started, physics, input (such as a click), Update, due
+		/// coroutines, visibility, end-of-frame coroutines, then destroys and a pending scene load.
+		/// </summary>
 		public static void Frame(Action input = null)
 		{
 			time += step;
 			frame++;
-			Physics();
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
 			{
 				b.started = true;
 				Send(b, "Start");
 			}
+			Physics();
 			input?.Invoke();
 			foreach (MonoBehaviour b in Behaviours().Where(b => b.started).ToList()) Send(b, "Update");
 			Resume(false);

@@ -48,6 +48,10 @@ public abstract class Play
 	protected static string Do(params string[] commands) => string.Concat(commands.Select(Program.Do));
 	protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 	protected static PlayerController Player => Find<PlayerController>("ThePlayer");
+	/// <summary>A slot of the saved progress.</summary>
+	protected static int Saved(int slot) =>
+		System.Text.Json.JsonDocument.Parse(PlayerPrefs.GetString("WholeSave1")).RootElement.GetProperty("upgradesJ")[slot].GetInt32();
+
 	protected static int Scene => SceneManager.GetActiveScene().buildIndex;
 	protected static List<FoeController> Foes => Host.Active<FoeController>().ToList();
 
