@@ -64,14 +64,14 @@ namespace UnityEngine
 		{
 			time += step;
 			frame++;
-			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
+			foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => !b.started).ToList())
 			{
 				b.started = true;
 				Send(b, "Start");
 			}
 			Physics();
 			input?.Invoke();
-			foreach (MonoBehaviour b in Behaviours().Where(b => b.started).ToList()) Send(b, "Update");
+			foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => b.started).ToList()) Send(b, "Update");
 			Resume(false);
 			Visibility();
 			Resume(true);
@@ -95,9 +95,6 @@ namespace UnityEngine
 
 		static IEnumerable<GameObject> Tree(GameObject go) =>
 			new[] { go }.Concat(go.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
-
-		static IEnumerable<MonoBehaviour> Behaviours() =>
-			Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>());
 
 		public static IEnumerable<T> Active<T>() =>
 			Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>());
@@ -185,21 +182,19 @@ namespace UnityEngine
 			contacts = now;
 		}
 
-		/// <summary>The first active camera's 16:9 view, as half-width and half-height around it.</summary>
-		public static bool InView(Vector3 p)
-		{
-			Camera cam = Active<Camera>().FirstOrDefault();
-			if (cam == null) return false;
-			Vector3 c = cam.transform.position;
-			return Math.Abs(p.x - c.x) < cam.orthographicSize * 16 / 9 + 0.5f && Math.Abs(p.y - c.y) < cam.orthographicSize + 0.5f;
-		}
-
-		/// <summary>A 1 x 1 sprite that was in view and has left it gets OnBecameInvisible.</summary>
+		/// <summary>
+		/// A 1 x 1 sprite that was in the first active camera's 16:9 view and has left it gets
+		/// OnBecameInvisible.
+		/// </summary>
 		static void Visibility()
 		{
+			Camera cam = Active<Camera>().FirstOrDefault();
+			if (cam == null) return;
+			Vector3 c = cam.transform.position;
 			foreach (SpriteRenderer r in Active<SpriteRenderer>().ToList())
 			{
-				bool seen = InView(r.transform.position);
+				Vector3 p = r.transform.position;
+				bool seen = Math.Abs(p.x - c.x) < cam.orthographicSize * 16 / 9 + 0.5f && Math.Abs(p.y - c.y) < cam.orthographicSize + 0.5f;
 				if (r.seen && !seen) SendAll(r.gameObject, "OnBecameInvisible");
 				r.seen = seen;
 			}
@@ -209,7 +204,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime => Host.step;
-		public static float time => (float)Host.time;
 		/// <summary>The stand-in's frames are simulated, so this is the same game clock.</summary>
 		public static float realtimeSinceStartup => (float)Host.time;
 	}
