@@ -102,10 +102,10 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 	}
 
+	/// <summary>Nothing is drawn, so nothing is animated.</summary>
 	public class Animator : Component
 	{
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public void SetBool(string name, bool value) => bools[name] = value;
+		public void SetBool(string name, bool value) { }
 	}
 
 	public class ParticleSystem : Component
