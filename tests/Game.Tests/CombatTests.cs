@@ -39,6 +39,7 @@ public class CombatTests : Play
 		Do("release Space", "wait 0.2");
 		Assert.Equal(12, PlayerController.magazine1);
 		Assert.DoesNotContain("Mag1", Do("show"));
+		Assert.Empty(Host.Active<Casings>());
 	}
 
 	[Fact]
