@@ -137,9 +137,8 @@ public class IntercomManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Once line 21 is reached this fires every frame while gameWon stays false, so when the
-        // player is dead the end sequence repeats.
-        if (currentlyActiveLine == 21 && ScoreManager.gameType == 0 && !gameWon)
+        // Line 21 ends a story that the player survived; a death has already ended and paid the run.
+        if (currentlyActiveLine == 21 && ScoreManager.gameType == 0 && !gameWon && PlayerController.playerHealth > 0)
         {
             StartCoroutine(waitBeforeEnding());
             es.SpawningEnemies(0);

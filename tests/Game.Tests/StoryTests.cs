@@ -8,12 +8,12 @@ public class StoryTests : Play
 {
 	static bool Over => GameObject.Find("GameOver") != null;
 
-	/// <summary>Reaches the end of the story as if each boss left at once.</summary>
-	static void QuickWin()
+	/// <summary>Plays the story on to a line as if each boss left at once; the last line wins it.</summary>
+	static void QuickWin(string line = null)
 	{
 		Do("press E G");
 		ScoreManager.Score = 1150;
-		for (int f = 0; f < 200 / Host.step && !Over; f++)
+		for (int f = 0; f < 200 / Host.step && !Over && !(line != null && Do("show").Contains(line)); f++)
 		{
 			IntercomManager.waitBeforeStart = 0;
 			Host.Frame();
@@ -130,5 +130,18 @@ public class StoryTests : Play
 		shown = Do("show", "click Menu");
 		Assert.Contains("Total: " + Saved(4), shown);
 		Assert.Equal(3, Scene);
+	}
+
+	[Fact]
+	public void DyingJustBeforeTheLastLinePaysTheRunOnce()
+	{
+		Combat("Start");
+		QuickWin("The flagship is down!");
+		PlayerController.playerHealth = 0;
+		Do("wait 0.1");
+		int paid = Saved(4);
+		Assert.Contains("Title: GAME OVER!", Do("wait 6", "show"));
+		Assert.Equal(paid, Saved(4));
+		Assert.Equal(0, Saved(6));
 	}
 }
