@@ -1,5 +1,6 @@
 // Stand-in for the game engine: Resources, JsonUtility, PlayerPrefs, Debug and Application.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -26,9 +27,17 @@ namespace UnityEngine
 		public static T[] LoadAll<T>(string path) where T : Object =>
 			Directory.GetFiles(Path.Combine(root, path)).OrderBy(f => f, StringComparer.Ordinal).Select(f => (T)Read(f, typeof(T))).ToArray();
 
-		static Object Read(string file, Type type) => type == typeof(TextAsset)
-			? new TextAsset { name = Path.GetFileNameWithoutExtension(file), text = File.ReadAllText(file) }
-			: new Sprite(Path.GetFileNameWithoutExtension(file));
+		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+		/// <summary>Each file is read once; later loads give the same asset.</summary>
+		static Object Read(string file, Type type)
+		{
+			if (!loaded.TryGetValue(file, out Object asset))
+				loaded[file] = asset = type == typeof(TextAsset)
+					? new TextAsset { name = Path.GetFileNameWithoutExtension(file), text = File.ReadAllText(file) }
+					: new Sprite(Path.GetFileNameWithoutExtension(file));
+			return asset;
+		}
 	}
 
 	/// <summary>Hands on to System.Text.Json, with public fields.</summary>

@@ -7,13 +7,14 @@ using Xunit;
 public class StoryTests : Play
 {
 	static bool Over => GameObject.Find("GameOver") != null;
+	static string Story => GameObject.Find("Story")?.GetComponent<Text>().text;
 
 	/// <summary>Plays the story on to a line as if each boss left at once; the last line wins it.</summary>
 	static void QuickWin(string line = null)
 	{
 		Do("press E G");
 		ScoreManager.Score = 1150;
-		for (int f = 0; f < 200 / Host.step && !Over && !(line != null && Do("show").Contains(line)); f++)
+		for (int f = 0; f < 200 / Host.step && !Over && (line == null || Story != line); f++)
 		{
 			IntercomManager.waitBeforeStart = 0;
 			Host.Frame();
@@ -30,9 +31,9 @@ public class StoryTests : Play
 		var bosses = new HashSet<int>();
 		Fight(600, () =>
 		{
-			if (GameObject.Find("Story") is GameObject story)
+			if (Story != null)
 			{
-				lines.Add(story.GetComponent<Text>().text);
+				lines.Add(Story);
 				portraits.Add(Find<Image>("Portrait").sprite.name);
 			}
 			bosses.UnionWith(Foes.Where(f => f.gameObject.name == "BossFoe(Clone)").Select(f => f.myID));
@@ -136,7 +137,7 @@ public class StoryTests : Play
 	public void DyingJustBeforeTheLastLinePaysTheRunOnce()
 	{
 		Combat("Start");
-		QuickWin("The flagship is down!");
+		QuickWin("The flagship is down! Head for the gate.");
 		PlayerController.playerHealth = 0;
 		Do("wait 0.1");
 		int paid = Saved(4);
