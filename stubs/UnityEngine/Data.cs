@@ -16,16 +16,27 @@ namespace UnityEngine
 		/// <summary>A text file gives a TextAsset, any other file a Sprite; null when missing.</summary>
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			string folder = Path.Combine(root, Path.GetDirectoryName(path));
-			string file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+			string file = Files(Path.GetDirectoryName(path)).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path));
 			return file == null ? null : Read(file, systemTypeInstance);
 		}
 
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
 		/// <summary>Every file of a folder, in name order.</summary>
-		public static T[] LoadAll<T>(string path) where T : Object =>
-			Directory.GetFiles(Path.Combine(root, path)).OrderBy(f => f, StringComparer.Ordinal).Select(f => (T)Read(f, typeof(T))).ToArray();
+		public static T[] LoadAll<T>(string path) where T : Object => Files(path).Select(f => (T)Read(f, typeof(T))).ToArray();
+
+		static readonly Dictionary<string, string[]> listed = new Dictionary<string, string[]>();
+
+		/// <summary>A folder's files in name order, listed once.</summary>
+		static string[] Files(string folder)
+		{
+			if (!listed.TryGetValue(folder, out string[] files))
+			{
+				string dir = Path.Combine(root, folder);
+				listed[folder] = files = Directory.Exists(dir) ? Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).ToArray() : new string[0];
+			}
+			return files;
+		}
 
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
