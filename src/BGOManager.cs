@@ -41,7 +41,7 @@ public class BGOManager : MonoBehaviour
 		// target is never reached before the -15 cull.
 		float randomY = UnityEngine.Random.Range(-4.5f, 4.5f);
 		transform.position = new Vector3(9, randomY, 0);
-		int startingSpeed = UnityEngine.Random.Range(0, 10);
+		int startingSpeed = UnityEngine.Random.Range(1, 10);
 		mySpeed = startingSpeed;
 		myTarget = new Vector3(transform.position[0] - 100, transform.position[1], transform.position[2]);
 		

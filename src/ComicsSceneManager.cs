@@ -6,6 +6,7 @@ public class ComicsSceneManager : MonoBehaviour
 {
 	public Text hintText;
 	Color32 color = new Color32(50, 50, 50, 255);
+	bool fading;
 	
 	public void StartTheGame(){
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex+1);
@@ -15,12 +16,14 @@ public class ComicsSceneManager : MonoBehaviour
 		if(Input.anyKeyDown) {
 			StartTheGame();
 		}
-		// Once alpha reaches 240 the first branch stops, so the fade settles there rather than
-		// pulsing.
-		if(color[3] < 240) {
+		// Pulses: fades down to 105, then climbs back to 245.
+		if(color[3] < 240 && !fading) {
 			color[3] += 10;
 		}else if(color[3] > 105) {
+			fading = true;
 			color[3] -= 10;
+		}else{
+			fading = false;
 		}
 		hintText.color = color;
 	}

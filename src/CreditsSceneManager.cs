@@ -7,6 +7,7 @@ public class CreditsSceneManager : MonoBehaviour
 {
 	public Text hintText;
 	Color32 color = new Color32(50, 50, 50, 255);
+	bool fading;
     public void StartTheGame(){
         // Goes back three scenes in build order, which assumes credits sit three entries after the
         // target scene.
@@ -17,10 +18,13 @@ public class CreditsSceneManager : MonoBehaviour
 		if(Input.anyKeyDown) {
 			StartTheGame();
 		}
-		if(color[3] < 240) {
+		if(color[3] < 240 && !fading) {
 			color[3] += 10;
 		}else if(color[3] > 105) {
+			fading = true;
 			color[3] -= 10;
+		}else{
+			fading = false;
 		}
 		hintText.color = color;
 	}

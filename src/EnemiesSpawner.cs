@@ -16,6 +16,7 @@ public class EnemiesSpawner : MonoBehaviour
 	IEnumerator spawnCooldown;
 	bool spawn;
 	bool crrunning;
+	int lastBossScore;
 	
 	void Start()
 	{
@@ -89,11 +90,12 @@ public class EnemiesSpawner : MonoBehaviour
 		float randCD = UnityEngine.Random.Range(0.5f, 2f);
 		yield return new WaitForSeconds(randCD);
 		float proportionIndexBoss;
-		// A boss comes up when the score is an exact multiple of 250, e.g. 500 / 250 = 2.
+		// A boss comes up once when the score is an exact multiple of 250, e.g. 500 / 250 = 2.
 		proportionIndexBoss = ScoreManager.Score / 250f;
 		// One foe always spawns, then either a boss or a second foe.
 		SpawnFoe();
-		if(IsThisInteger(proportionIndexBoss) && ScoreManager.Score != 0){
+		if(IsThisInteger(proportionIndexBoss) && ScoreManager.Score != 0 && ScoreManager.Score != lastBossScore){
+			lastBossScore = ScoreManager.Score;
 			// Maps the roll to the boss ids 4, 9, 14, 19 and 24.
 			int randBoss = UnityEngine.Random.Range(0, 5);
 			switch (randBoss)
@@ -125,7 +127,7 @@ public class EnemiesSpawner : MonoBehaviour
 		crrunning = true;
 		float randCD = UnityEngine.Random.Range(0.5f, 2f);
 		yield return new WaitForSeconds(randCD);
-		SpawnFoe();
+		if(spawn) SpawnFoe();
 		crrunning = false;
 		if(spawn && !crrunning) {
 			StartCoroutine(WaitBeforeSpawning());

@@ -98,7 +98,7 @@ public class FoeController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fires immediately, then again after 0.1 to 3 seconds, for the foe's whole life.
+	/// Fires immediately, then again after 0.1 to 3 seconds, until the foe is destroyed.
 	/// </summary>
 	IEnumerator WaitBeforeShooting() {
 		SpawnBullets();
@@ -106,7 +106,7 @@ public class FoeController : MonoBehaviour
 		shootingDenied = true;
 		yield return new WaitForSeconds(randTime);
 		shootingDenied = false;
-		StartCoroutine(WaitBeforeShooting());
+		if(!destroyedByPlayert) StartCoroutine(WaitBeforeShooting());
 	}
 
 	void SpawnBullets() {

@@ -15,9 +15,9 @@ public class MainMenuMusicManager : MonoBehaviour
 
     private IEnumerator WaitBeforePlaying(){
 		yield return new WaitForEndOfFrame();
-		// The loop flag is set after PlayOneShot is called.
-		menuRepro.PlayOneShot(menuLoop);
+		menuRepro.clip = menuLoop;
 		menuRepro.loop = true;
+		menuRepro.Play();
 		
 	}
 

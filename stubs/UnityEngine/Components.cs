@@ -132,16 +132,25 @@ namespace UnityEngine
 		public float volume = 1f;
 		public AudioClip clip;
 		public bool loop;
-		/// <summary>The clip last played and not stopped.</summary>
-		public AudioClip playing;
+		/// <summary>The clip last played and not stopped, until its length runs out; only Play with loop set repeats it.</summary>
+		public AudioClip playing => current != null && (fromClip && loop || Host.time < until) ? current : null;
+		AudioClip current;
+		bool fromClip;
+		double until;
 
-		public void Play() => PlayOneShot(clip);
+		public void Play()
+		{
+			PlayOneShot(clip);
+			fromClip = true;
+		}
 		public void PlayOneShot(AudioClip shot)
 		{
-			playing = shot;
+			current = shot;
+			fromClip = false;
+			until = Host.time + shot.length;
 			played.Add(gameObject.name + ": " + shot.name);
 		}
-		public void Stop() => playing = null;
+		public void Stop() => current = null;
 	}
 
 	public enum RigidbodyType2D { Dynamic, Kinematic, Static }

@@ -78,9 +78,16 @@ public class CombatTests : Play
 	}
 
 	[Fact]
-	public void EveryFoeLoadsItsStatsAndSpriteAndOnlyArmedTypesFire()
+	public void EveryFoeLoadsItsStatsAndSpriteAndOnlyArmedTypesFireUntilDestroyed()
 	{
 		Combat("Start");
+		FoeController wreck = Spawn(1);
+		Do("wait 0.02");
+		wreck.Rammed();
+		wreck.GetComponent<Rigidbody2D>().gravityScale = 0;
+		int fired = Host.Active<EnemyProjectiles>().Count();
+		Do("wait 3.1");
+		Assert.Equal(fired, Host.Active<EnemyProjectiles>().Count());
 		for (int id = 0; id < 25; id++)
 		{
 			int shots = Host.Active<EnemyProjectiles>().Count();

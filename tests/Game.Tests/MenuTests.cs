@@ -53,7 +53,7 @@ public class MenuTests : Play
 	{
 		Menu();
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("musicVolume"));
-		Assert.Contains("MenuMusic plays menuLoop at volume 0.2", Do("slide music 0.2", "slide sounds 0.8", "show"));
+		Assert.Contains("MenuMusic plays menuLoop at volume 0.2", Do("wait 61", "slide music 0.2", "slide sounds 0.8", "show"));
 		Assert.Equal((0.2f, 0.8f), (PlayerPrefs.GetFloat("musicVolume"), PlayerPrefs.GetFloat("soundVolume")));
 		AudioManager.musicVolume = AudioManager.soundsVolume = 0.5f;
 		Menu();
@@ -108,14 +108,24 @@ public class MenuTests : Play
 	[Fact]
 	public void HintsFadeAndAnyKeyGoesOnFromTheComicAndTheCredits()
 	{
+		(int, int) Pulse()
+		{
+			int low = 255, high = 0;
+			for (int f = 0; f < 50; f++, Host.Frame())
+			{
+				low = System.Math.Min(low, Find<Text>("Hint").color.a);
+				high = System.Math.Max(high, Find<Text>("Hint").color.a);
+			}
+			return (low, high);
+		}
 		Menu();
 		Do("click Start", "wait 0.5");
-		Assert.InRange(Find<Text>("Hint").color.a, 235, 245);
+		Assert.Equal((105, 245), Pulse());
 		Do("press A");
 		Assert.Equal(2, Scene);
 		Host.Load(3);
 		Do("wait 0.5");
-		Assert.InRange(Find<Text>("Hint").color.a, 235, 245);
+		Assert.Equal((105, 245), Pulse());
 		Do("press Mouse0");
 		Assert.Equal(0, Scene);
 	}

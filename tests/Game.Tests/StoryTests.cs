@@ -83,9 +83,13 @@ public class StoryTests : Play
 		Assert.True(foes.Count > 40);
 		Assert.DoesNotContain(foes, f => f.gameObject.name == "BossFoe(Clone)");
 		Assert.DoesNotContain("Story", Do("show"));
-		ScoreManager.Score = 250;
-		Do("wait 2");
-		Assert.Contains(Foes, f => f.gameObject.name == "BossFoe(Clone)");
+		// One boss for a score that stays on 250 for several spawn cycles.
+		for (int f = 0; f < 6 / Host.step; f++)
+		{
+			ScoreManager.Score = 250;
+			Host.Frame();
+		}
+		Assert.Single(Foes, f => f.gameObject.name == "BossFoe(Clone)");
 	}
 
 	[Fact]
