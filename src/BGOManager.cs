@@ -65,8 +65,7 @@ public class BGOManager : MonoBehaviour
 			blinkSpeed = randWhichBlink;
 		}else if(randTrash == 100){
 			spriteID = UnityEngine.Random.Range(0, 9);
-			float startingghSpeed = UnityEngine.Random.Range(0.5f, 1.5f);
-			mySpeed = startingghSpeed;
+			mySpeed = UnityEngine.Random.Range(0.5f, 1.5f);
 		}
 		if(randTrash < starLimit){
 			SetTheSprite(spriteID);
@@ -83,12 +82,12 @@ public class BGOManager : MonoBehaviour
 	void SetTheGiganticSprite(int id) {
 		// Each call appends the whole folder to the list, so the index assumes the inspector list
 		// starts empty.
-		backgroundSprites.AddRange(new List<Sprite>(Resources.LoadAll<Sprite>(thePath2) as Sprite[]));
+		backgroundSprites.AddRange(Resources.LoadAll<Sprite>(thePath2));
 		transform.GetComponent<SpriteRenderer>().sprite = backgroundSprites[id];
 	}
 
 	void SetTheSprite(int id) {
-		backgroundSprites.AddRange(new List<Sprite>(Resources.LoadAll<Sprite>(thePath) as Sprite[]));
+		backgroundSprites.AddRange(Resources.LoadAll<Sprite>(thePath));
 		transform.GetComponent<SpriteRenderer>().sprite = backgroundSprites[id];
 	}
 

@@ -36,7 +36,7 @@ public class EnemyProjectiles : MonoBehaviour
     {
         //bullet look
         string filepath = "Projectiles/projectiles";
-        bulletSprites.AddRange(new List<Sprite>(Resources.LoadAll<Sprite>(filepath)));
+        bulletSprites.AddRange(Resources.LoadAll<Sprite>(filepath));
         // Damage must be at least 1 and no more than the sprite count, since it picks sprite dMG -
         // 1.
         GetComponent<SpriteRenderer>().sprite = bulletSprites[dMG -1];

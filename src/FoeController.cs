@@ -74,7 +74,7 @@ public class FoeController : MonoBehaviour
 		string thePath = "EnemiesSkins/enemies";
 		// Appends the whole sprite folder on every call, so the id indexes correctly only if the
 		// list starts empty.
-		enemiesSprites.AddRange(new List<Sprite>(Resources.LoadAll<Sprite>(thePath) as Sprite[]));
+		enemiesSprites.AddRange(Resources.LoadAll<Sprite>(thePath));
 		mySprite.GetComponent<SpriteRenderer>().sprite = enemiesSprites[myID];
 	}
 
@@ -90,7 +90,6 @@ public class FoeController : MonoBehaviour
 	}
 
 	void GetMoving() {
-		Rigidbody2D tempBody = GetComponent<Rigidbody2D>();
 		// Type 0 never fires.
 		if(myType != 0) {
 			StartCoroutine(WaitBeforeShooting());
@@ -120,14 +119,14 @@ public class FoeController : MonoBehaviour
 	void Update() {
 		// Smoke starts at 70% HP and thickens: 2 down to 50%, then 5, then 7 below 30%, and 10 at
 		// 10% and under.
-		if((float)myHP / (float)myMaxHp <= 0.7f){
+		if((float)myHP / myMaxHp <= 0.7f){
 			effects.SetActive(true);
 			ParticleSystem.EmissionModule emission = effects.GetComponent<ParticleSystem>().emission;
-			if((float)myHP / (float)myMaxHp <= 0.5f && (float)myHP / (float)myMaxHp > 0.3f){
+			if((float)myHP / myMaxHp <= 0.5f && (float)myHP / myMaxHp > 0.3f){
 				emission.rateOverTime = 5;
-			}else if((float)myHP / (float)myMaxHp <= 0.3f && (float)myHP / (float)myMaxHp > 0.1f){
+			}else if((float)myHP / myMaxHp <= 0.3f && (float)myHP / myMaxHp > 0.1f){
 				emission.rateOverTime = 7;
-			}else if((float)myHP / (float)myMaxHp <= 0.1f){
+			}else if((float)myHP / myMaxHp <= 0.1f){
 				emission.rateOverTime = 10;
 			}else{
 				emission.rateOverTime = 2;

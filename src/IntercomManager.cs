@@ -56,7 +56,7 @@ public class IntercomManager : MonoBehaviour
     void LoadSprites()
     {
         string filePath = "Portraits/Portraits";
-        spritesList.AddRange(new List<Sprite>(Resources.LoadAll<Sprite>(filePath)));
+        spritesList.AddRange(Resources.LoadAll<Sprite>(filePath));
     }
 
     IEnumerator WaitBeforeShowing()

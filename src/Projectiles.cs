@@ -30,7 +30,7 @@ public class Projectiles : MonoBehaviour
     {
         //bullet look
         string filepath = "Projectiles/projectiles";
-        bulletSprites.AddRange(new List<Sprite>(Resources.LoadAll<Sprite>(filepath)));
+        bulletSprites.AddRange(Resources.LoadAll<Sprite>(filepath));
         // type must be a valid index into the loaded sprite sheet.
         GetComponent<SpriteRenderer>().sprite = bulletSprites[type];
     }

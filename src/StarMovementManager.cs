@@ -23,7 +23,7 @@ public class StarMovementManager : MonoBehaviour
     {
         // Float division, since integer division would keep the offset at 0 until the score
         // reaches the limit.
-        pomocna = (float)ScoreManager.Score / (float)limit;
+        pomocna = (float)ScoreManager.Score / limit;
         // At Score 625 with orthographic size 5, x becomes -2.5; at 1250 it is a full size to the
         // left, and it keeps going past that.
         Vector3 mojePozice = new Vector3(asd * pomocna * -1, startPozice[1], startPozice[2]);
