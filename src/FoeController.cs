@@ -14,7 +14,7 @@ public class FoeController : MonoBehaviour
 	public GameObject effects;
 	public Animator anim;
 	bool rammed;
-	bool destroyedByPlayert;
+	bool wrecked;
 	bool shootingDenied;
 	public int myID;
 	Vector3 myCords;
@@ -105,7 +105,7 @@ public class FoeController : MonoBehaviour
 		shootingDenied = true;
 		yield return new WaitForSeconds(randTime);
 		shootingDenied = false;
-		if(!destroyedByPlayert) StartCoroutine(WaitBeforeShooting());
+		if(!wrecked) StartCoroutine(WaitBeforeShooting());
 	}
 
 	void SpawnBullets() {
@@ -198,7 +198,7 @@ public class FoeController : MonoBehaviour
         tempBody.constraints = RigidbodyConstraints2D.None;
         tempBody.AddTorque(10f);
         tempBody.AddForce(transform.right * 10f);
-		destroyedByPlayert = true;
+		wrecked = true;
         anim.SetBool("Full", false);
         anim.SetBool("Breaking", false);
         anim.SetBool("Idle", false);
@@ -221,7 +221,7 @@ public class FoeController : MonoBehaviour
 				ScoreManager.moneyInstance += 100;
 			}
 			// Payment needs the player alive at the moment the wreck leaves.
-			if((rammed && PlayerController.playerHealth > 0) || (destroyedByPlayert && PlayerController.playerHealth > 0)) {
+			if((rammed && PlayerController.playerHealth > 0) || (wrecked && PlayerController.playerHealth > 0)) {
 				ScoreManager.moneyInstance ++;
 				ScoreManager.Score += 10;
 			}

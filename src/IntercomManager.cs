@@ -30,14 +30,14 @@ public class IntercomManager : MonoBehaviour
         public List<int> limits = new List<int>();
     }
     List<Sprite> spritesList = new List<Sprite>();
-    List<string> voiceLnesList = new List<string>();
+    List<string> voiceLinesList = new List<string>();
     List<string> typeList = new List<string>();
     List<string> shownList = new List<string>();
     List<int> limitsList = new List<int>();
 
     EnemiesSpawner es;
     string s;
-    bool doneReadin = true;
+    bool doneReading = true;
     int currentlyActiveLine = 0;
 
     Vector3 myTarget;
@@ -73,7 +73,7 @@ public class IntercomManager : MonoBehaviour
         // The JSON lists must line up by index and hold at least 22 entries, since line 21 is
         // read.
         SaveMyData data = JsonUtility.FromJson<SaveMyData>(s);
-        voiceLnesList = data.voiceLines;
+        voiceLinesList = data.voiceLines;
         typeList = data.type;
         shownList = data.shown;
         limitsList = data.limits;
@@ -84,7 +84,7 @@ public class IntercomManager : MonoBehaviour
         // Advances only after the reading delay, so score passing several limits still shows the
         // lines one at a time.
         currentlyActiveLine++;
-        doneReadin = true;
+        doneReading = true;
     }
     IEnumerator waitBeforeEnding()
     {
@@ -173,13 +173,13 @@ public class IntercomManager : MonoBehaviour
                 }
                 else if (currentlyActiveLine < 21 && ScoreManager.gameType == 0)
                 {
-                    storyText.text = voiceLnesList[currentlyActiveLine];
+                    storyText.text = voiceLinesList[currentlyActiveLine];
                     // Marked in memory only; the next LoadTexts call rereads the asset and clears
                     // it.
                     shownList[currentlyActiveLine] = "true";
 
                     StartCoroutine(waitBeforeContinue());
-                    doneReadin = false;
+                    doneReading = false;
 
                     moveIntercom(true);
 
@@ -230,7 +230,7 @@ public class IntercomManager : MonoBehaviour
             }
 
             // The panel hides when the reading delay ends.
-            if (doneReadin)
+            if (doneReading)
             {
                 moveIntercom(false);
             }
@@ -240,7 +240,7 @@ public class IntercomManager : MonoBehaviour
             // Restarts endless waves whenever none is running.
             es.SpawningEnemies(7);
         }
-        else if(ScoreManager.isLoaded == false || doneReadin == true)
+        else if(ScoreManager.isLoaded == false || doneReading == true)
         {
             moveIntercom(false);
         }

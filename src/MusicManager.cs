@@ -10,7 +10,7 @@ public class MusicManager : MonoBehaviour
 	public static float musicVolume;
 	public static float soundsVolume;
 
-	float legth;
+	float introLength;
 	int musicID;
 	void Start()
 	{
@@ -19,7 +19,7 @@ public class MusicManager : MonoBehaviour
 		musicVolume = PlayerPrefs.GetFloat("musicVolume");
 		soundsVolume = PlayerPrefs.GetFloat("soundVolume");
 		StartCoroutine(WaitBeforePlaying());
-		legth = combatIntro.length;
+		introLength = combatIntro.length;
 	}
 	
 	/// <summary>
@@ -54,7 +54,7 @@ public class MusicManager : MonoBehaviour
 	}
 
 	IEnumerator waitBeforeStartingTheNextOne() {
-		yield return new WaitForSeconds(legth);
+		yield return new WaitForSeconds(introLength);
 		PlayMusic(2);
 	}
 }

@@ -12,7 +12,7 @@ public class PlayerController : MonoBehaviour
 	public static int maxPlayerHealth = 10;
 	private bool invincible = false;
 	private float invincibilityTime = 0.9f;
-	private bool shieldRegerRunning = false;
+	private bool shieldRegenRunning = false;
     public bool theGameIsOver = false;
 	public GameObject gameManager;
 	public GameObject effects;
@@ -61,7 +61,7 @@ public class PlayerController : MonoBehaviour
     }
 
 	private IEnumerator RegenShield(){
-		shieldRegerRunning = true;
+		shieldRegenRunning = true;
 		// shieldMax/10 is integer division: with shieldMax 0 to 5 the delay is always 3 seconds.
 		yield return new WaitForSeconds(3 - (shieldMax/10));
 
@@ -71,7 +71,7 @@ public class PlayerController : MonoBehaviour
 			shield += 1;
 			StartCoroutine(RegenShield());
 		}else{
-			shieldRegerRunning = false;
+			shieldRegenRunning = false;
 		}
 		
 
@@ -382,7 +382,7 @@ public class PlayerController : MonoBehaviour
 			}
         	// Regeneration starts on every hit that leaves the shield below max, unless a chain is
         	// already running.
-        	if(shield < shieldMax && shieldRegerRunning == false)
+        	if(shield < shieldMax && shieldRegenRunning == false)
 			{
 				StartCoroutine(RegenShield());
 			}

@@ -8,14 +8,14 @@ public class StarMovementManager : MonoBehaviour
     int limit = 1250;
     public GameObject star;
     public GameObject myCamera;
-    float asd, pomocna;
+    float cameraSize, scoreProgress;
     Vector3 startPozice;
 
     // Start is called before the first frame update
     void Start()
     {
         startPozice = star.GetComponent<Transform>().position;
-        asd = myCamera.GetComponent<Camera>().orthographicSize;
+        cameraSize = myCamera.GetComponent<Camera>().orthographicSize;
     }
 
     // Update is called once per frame
@@ -23,10 +23,10 @@ public class StarMovementManager : MonoBehaviour
     {
         // Float division, since integer division would keep the offset at 0 until the score
         // reaches the limit.
-        pomocna = (float)ScoreManager.Score / limit;
+        scoreProgress = (float)ScoreManager.Score / limit;
         // At Score 625 with orthographic size 5, x becomes -2.5; at 1250 it is a full size to the
         // left, and it keeps going past that.
-        Vector3 mojePozice = new Vector3(asd * pomocna * -1, startPozice[1], startPozice[2]);
+        Vector3 mojePozice = new Vector3(cameraSize * scoreProgress * -1, startPozice[1], startPozice[2]);
         star.GetComponent<Transform>().position = mojePozice;
     }
 }
